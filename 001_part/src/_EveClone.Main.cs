@@ -72,6 +72,7 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 		this.coreDllMenuItem.MergeOrder=4;
 		this.coreDllMenuItem.MergeType=System.Windows.Forms.MenuMerge.MergeItems;
 		this.coreDllMenuItem.Text="&فارسی کردن dll هسته";
+		this.coreDllMenuItem.Click+=new System.EventHandler(ExportImage_Click);
 		// 
 		// MenuItem6
 		// 
@@ -208,6 +209,7 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 		this.Controls.Add(this.saveButton);
 		this.Controls.Add(this.captureButton);
 		this.Icon=((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+		this.Menu=this.mainMenu;
 		this.MinimumSize=new System.Drawing.Size(80, 80);
 		this.Name="ImagXpressWindow1";
 		this.Opacity=0;
@@ -454,9 +456,7 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 			// The pixel bits start after the header (fa bytes) and the table entries (4 bytes
 			// each). Adding them to the locked pointer gives the bits address passed to
 			// SetDIBitsToDevice.
-			lpSrcBits = lpSrcBits * 4 + imageHeader.fa + (Int32) hDIB;
-
-			returnValue = (IntPtr) lpSrcBits;
+			returnValue = hDIB + lpSrcBits * 4 + imageHeader.fa;
 		}
 		catch (System.Exception ss)
 		{

@@ -127,7 +127,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -149,7 +149,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -223,7 +223,7 @@ public sealed class SqlBackupForm : Form
                     StringTable.ex(1552722889) + System.DateTime.Now.ToShortTimeString());
                 comboBoxLog.SelectedIndex = comboBoxLog.Items.Count - 1;
                 // logger
-                ErrorLogger.cc(StringTable.ex(1552722156) +
+                ErrorLogger.LogError(StringTable.ex(1552722156) +
                     System.Environment.NewLine + StringTable.ex(1552723735),
                     Text, System.DateTime.Now.ToString());
                 notifyIcon.Visible = true;
@@ -250,7 +250,7 @@ public sealed class SqlBackupForm : Form
                     StringTable.ex(1552722889) +
                     System.DateTime.Now.ToShortTimeString());
             comboBoxLog.SelectedIndex = comboBoxLog.Items.Count - 1;
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
             notifyIcon.Visible = true;
             notifyIcon.ShowBalloonTip(10000, StringTable.ex(1552723781), StringTable.ex(1552723836) +
                     System.Environment.NewLine + StringTable.ex(1552723873),
@@ -278,7 +278,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -299,7 +299,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -324,7 +324,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -348,7 +348,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -395,7 +395,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -420,7 +420,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -433,7 +433,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -448,7 +448,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -460,7 +460,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -472,7 +472,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 
@@ -484,7 +484,7 @@ public sealed class SqlBackupForm : Form
         }
         catch (Exception ex)
         {
-            ErrorLogger.cc(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
+            ErrorLogger.LogError(ex.Message + System.Environment.NewLine + ex.StackTrace.ToString(), Text, System.DateTime.Now.ToString());
         }
     }
 

@@ -1,0 +1,43 @@
+using System;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// BITMAPINFOHEADER, the header at the start of a DIB.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Pack = 2)]
+internal sealed class ImageHeader
+{
+	public int fa;
+
+	public int fb;
+
+	public int fc;
+
+	public short fd;
+
+	public short fe;
+
+	public int ff;
+
+	public int fg;
+
+	public int fh;
+
+	public int fi;
+
+	public int fj;
+
+	public int fk;
+}
+
+internal enum PixelFormatCode : short
+{
+}
+
+internal sealed class NativeMemory
+{
+	[DllImport("kernel32.dll", EntryPoint = "GlobalAlloc", ExactSpelling = true)] internal static extern IntPtr ir(int flags, int size);
+	[DllImport("kernel32.dll", EntryPoint = "GlobalLock", ExactSpelling = true)] internal static extern IntPtr jm(IntPtr handle);
+	[DllImport("kernel32.dll", EntryPoint = "GlobalUnlock", ExactSpelling = true)] internal static extern bool jn(IntPtr handle);
+	[DllImport("kernel32.dll", EntryPoint = "GlobalFree", ExactSpelling = true)] internal static extern IntPtr it(IntPtr handle);
+}

@@ -1,0 +1,12 @@
+using System.Drawing;
+
+internal static class ImageResources
+{
+    /// <summary>
+    /// The logo: a blank placeholder.
+    /// </summary>
+    public static Image fd()
+    {
+        return new Bitmap(98, 86);
+    }
+}

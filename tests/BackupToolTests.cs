@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+public class BackupToolTests
+{
+    [Fact]
+    public void CipherRoundTripsAndTheEmptyStringDecryptsToEmpty()
+    {
+        string encrypted = SettingsCipher.ef("/var/backups/cards.bak", string.Empty);
+        Assert.DoesNotContain("cards", encrypted);
+        Assert.Equal("/var/backups/cards.bak", SettingsCipher.eg(encrypted, string.Empty));
+        Assert.Equal(string.Empty, SettingsCipher.eg(string.Empty, string.Empty));
+    }
+
+    [Fact]
+    public void BackupNowWithAPathReachesTheFailureBranch()
+    {
+        using (SqlBackupForm form = new SqlBackupForm())
+        {
+            form.Show();
+            TestFiles.Field<TextBox>(form, "textBoxBackupPath").Text = "/var/backups/cards.bak";
+            ComboBox log = TestFiles.Field<ComboBox>(form, "comboBoxLog");
+            File.Delete(TestFiles.ErrorLogPath);
+            TestFiles.Field<Button>(form, "buttonBackupNow").PerformClick();
+            Assert.Equal(1, log.Items.Count);
+            Assert.True(File.Exists(TestFiles.ErrorLogPath));
+        }
+    }
+
+    [Fact]
+    public void CooldownRestartsTheScheduleAfter120Ticks()
+    {
+        using (SqlBackupForm form = new SqlBackupForm())
+        {
+            Timer schedule = TestFiles.Field<Timer>(form, "timerSchedule");
+            ProgressBar progress = TestFiles.Field<ProgressBar>(form, "progressBar");
+            schedule.Stop();
+            progress.Value = 100;
+            for (int tick = 0; tick < 120; tick++)
+            {
+                TestFiles.Call(typeof(SqlBackupForm), form, "timerCooldown_Tick", null, EventArgs.Empty);
+            }
+            Assert.False(schedule.Enabled);
+            TestFiles.Call(typeof(SqlBackupForm), form, "timerCooldown_Tick", null, EventArgs.Empty);
+            Assert.True(schedule.Enabled);
+            Assert.Equal(0, progress.Value);
+        }
+    }
+}
