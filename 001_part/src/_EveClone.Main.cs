@@ -498,8 +498,8 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 
 	/// <summary>
 	/// Reads three values from the INI file, then inserts the picture box image as JPEG bytes, the
-	/// second value (as NVarChar, up to 20 characters), the third value as an Int, and the current
-	/// time.
+	/// first value, the second value (as NVarChar, up to 20 characters), the third value as an Int,
+	/// and the current time.
 	/// </summary>
 	private void InsertImage()
 	{
@@ -520,6 +520,7 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
             MemoryStream pictureStream = new MemoryStream();
 			pictureImage.Save(pictureStream, System.Drawing.Imaging.ImageFormat.Jpeg);
             SqlCommand1.Parameters.AddWithValue(az42.security_x12, pictureStream.ToArray());
+            SqlCommand1.Parameters.AddWithValue(az42.security_xq3, dr.ToString());
             SqlCommand1.Parameters.Add(az42.security_z26, SqlDbType.NVarChar, 20);
             SqlCommand1.Parameters[az42.security_z26].Value = nr.ToString();
             SqlCommand1.Parameters.Add(az42.absolutename40, SqlDbType.Int);
