@@ -26,6 +26,10 @@ public class BackupToolTests
             TestFiles.Field<Button>(form, "buttonBackupNow").PerformClick();
             Assert.Equal(1, log.Items.Count);
             Assert.True(File.Exists(TestFiles.ErrorLogPath));
+            // Mono's NotifyIcon does not join the form's container, so the form's Dispose leaves it
+            // and its balloon; left to its finalizer, it would close the balloon after the display
+            // connection is gone, and the runner would end with an error.
+            TestFiles.Field<NotifyIcon>(form, "notifyIcon").Dispose();
         }
     }
 
