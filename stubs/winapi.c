@@ -105,18 +105,18 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
 {
     char *text = read_file(path);
     const char *line, *line_end, *v, *v_end;
-    FILE *f = NULL;
+    int found;
+    FILE *f;
     if (!text)
         text = calloc(1, 1);
-    if (find_key(text, section, key, &line, &line_end, &v, &v_end)) {
-        if ((f = fopen(path, "wb")))
+    found = find_key(text, section, key, &line, &line_end, &v, &v_end);
+    if ((f = fopen(path, "wb"))) {
+        if (found)
             fprintf(f, "%.*s%s=%s%s", (int)(line - text), text, key, value, line_end);
-    } else if (line) {
-        if ((f = fopen(path, "wb")))
+        else if (line)
             fprintf(f, "%.*s\n%s=%s%s", (int)(line - text), text, key, value, line);
-    } else if ((f = fopen(path, "wb"))) {
-        size_t n = strlen(text);
-        fprintf(f, "%s%s[%s]\n%s=%s\n", text, n && text[n - 1] != '\n' ? "\n" : "", section, key, value);
+        else
+            fprintf(f, "%s%s[%s]\n%s=%s\n", text, *text && text[strlen(text) - 1] != '\n' ? "\n" : "", section, key, value);
     }
     free(text);
     return f && fclose(f) == 0;

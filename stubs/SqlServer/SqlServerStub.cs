@@ -61,7 +61,10 @@ public static class SqlServerStub
                     {
                         case 0x12: Send(stream, 0x04, Prelogin()); break;
                         case 0x10: Send(stream, 0x04, Login()); break;
-                        case 0x01: Send(stream, 0x04, Execute(Encoding.Unicode.GetString(message, HeadersLength(message), message.Length - HeadersLength(message)), new Dictionary<string, object>(), dataFolder, 0xFD)); break;
+                        case 0x01:
+                            int headers = HeadersLength(message);
+                            Send(stream, 0x04, Execute(Encoding.Unicode.GetString(message, headers, message.Length - headers), new Dictionary<string, object>(), dataFolder, 0xFD));
+                            break;
                         case 0x03: Send(stream, 0x04, Rpc(message, dataFolder)); break;
                         case 0x06: Send(stream, 0x04, Done(0xFD, 0x20, 0, 0)); break;
                         default: Send(stream, 0x04, Failure(0xFD, 40000, "This server does not take TDS messages of type " + type + ".")); break;
