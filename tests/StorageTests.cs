@@ -21,10 +21,10 @@ public class StorageTests
         }
     }
 
-    private static ImageViewerForm ShownWindow(string section2)
+    private static ImageViewerForm ShownWindow(string section2, string section1 = "card-7")
     {
         File.WriteAllText(TestFiles.IniPath, "[DataBaseConnection]\nDatasource=127.0.0.1," + port + "\nInitial Catalog=cards\nUser Id=sa\nPassword=pw\n" +
-            "[IniFilePath1]\nSection1=card-7\nSection2=" + section2 + "\nSection3=42\n");
+            "[IniFilePath1]\nSection1=" + section1 + "\nSection2=" + section2 + "\nSection3=42\n");
         ImageViewerForm form = new ImageViewerForm(TwainCamera.Acquire(TestFiles.WriteBmp(120, 80, 24)));
         form.Show();
         return form;
@@ -52,20 +52,23 @@ public class StorageTests
     {
         using (ImageViewerForm form = ShownWindow(""))
         {
-            Assert.Equal(new[] { "Cmy" }, TestFiles.AnswerMessageBoxes(() => TestFiles.Field<Button>(form, "captureButton").PerformClick()));
+            Assert.Equal(new[] { "Cmy" }, TestFiles.AnswerDialogs("MessageBoxForm", () => TestFiles.Field<Button>(form, "captureButton").PerformClick()));
             Assert.False(Directory.Exists(table));
         }
     }
 
     [Fact]
-    public void SaveLogsTheServersErrorAndStoresNothing()
+    public void SaveStoresThePictureInTheSection2ColumnOfTheCardsRowOnly()
     {
-        using (ImageViewerForm form = ShownWindow("photo"))
+        TestFiles.Field<Button>(ShownWindow("front", "card-8"), "captureButton").PerformClick();
+        TestFiles.Field<Button>(ShownWindow("front"), "captureButton").PerformClick();
+        ImageViewerForm form = ShownWindow("back");
+        TestFiles.Field<Button>(form, "saveButton").PerformClick();
+        using (Image jpeg = Image.FromFile(Path.Combine(table, "2", "back")))
         {
-            File.Delete(TestFiles.ErrorLogPath);
-            TestFiles.Field<Button>(form, "saveButton").PerformClick();
-            Assert.Contains("Incorrect syntax", File.ReadAllText(TestFiles.ErrorLogPath));
-            Assert.False(Directory.Exists(table));
+            Assert.Equal(new Size(120, 80), jpeg.Size);
         }
+        Assert.False(File.Exists(Path.Combine(table, "1", "back")));
+        Assert.True(form.IsDisposed);
     }
 }

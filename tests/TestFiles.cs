@@ -15,7 +15,7 @@ using Xunit;
 internal static class TestFiles
 {
     public static readonly string IniPath = Application.StartupPath + ".ini";
-    public static readonly string ErrorLogPath = Application.StartupPath + "Error.log";
+    public static readonly string ErrorLogPath = Path.Combine(Application.StartupPath, "Error.log");
 
     /// <summary>
     /// Writes a bottom-up .bmp: 24-bit, or 8-bit with a 256-entry grey table and fj (colours used) 0.
@@ -82,16 +82,17 @@ internal static class TestFiles
     }
 
     /// <summary>
-    /// Runs action, closing each message box that it opens, and returns their captions.
+    /// Runs action, closing each dialog of type dialogType (Mono's MessageBoxForm, or DialogForm of
+    /// a file dialog) that it opens, and returns their captions.
     /// </summary>
-    public static List<string> AnswerMessageBoxes(Action action)
+    public static List<string> AnswerDialogs(string dialogType, Action action)
     {
         List<string> captions = new List<string>();
         using (Timer timer = new Timer { Interval = 200 })
         {
             timer.Tick += (sender, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form.GetType().Name == "MessageBoxForm").ToList())
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form.GetType().Name == dialogType).ToList())
                 {
                     captions.Add(box.Text);
                     box.Close();

@@ -233,6 +233,7 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 				GlobalFree(dibHandle);
 				dibHandle = IntPtr.Zero;
 			}
+			pictureBox.Image?.Dispose();
 
 			if(components != null)
 			{
@@ -513,9 +514,9 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 			StringBuilder @do = new StringBuilder(256);
 			GetPrivateProfileString(az42.IniFilePath1, az42.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
 
-			SqlConnection SqlConnection1 = new SqlConnection(ConnectionSettings.GetConnectionString());
+			using SqlConnection SqlConnection1 = new SqlConnection(ConnectionSettings.GetConnectionString());
 			SqlConnection1.Open();
-            SqlCommand SqlCommand1 = new SqlCommand($"INSERT INTO {az42.ev5}({az42.security_x12},{az42.security_xq3},[{az42.security_z26}],[{az42.security_z26}_{az42.absolutename40}],[{az42.security_z26}_{az42.securityname41}]) VALUES(@{az42.security_x12},@{az42.security_xq3},@{az42.security_z26},@{az42.absolutename40},@{az42.securityname41})", SqlConnection1);
+            using SqlCommand SqlCommand1 = new SqlCommand($"INSERT INTO {az42.ev5}({az42.security_x12},{az42.security_xq3},[{az42.security_z26}],[{az42.security_z26}_{az42.absolutename40}],[{az42.security_z26}_{az42.securityname41}]) VALUES(@{az42.security_x12},@{az42.security_xq3},@{az42.security_z26},@{az42.absolutename40},@{az42.securityname41})", SqlConnection1);
 			Image pictureImage = pictureBox.Image;
             MemoryStream pictureStream = new MemoryStream();
 			pictureImage.Save(pictureStream, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -549,8 +550,9 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 	}
 
 	/// <summary>
-	/// Stores the JPEG bytes of the picture box image in an existing row. The column name comes
-	/// from the second INI value, with ']' doubled so it stays inside the brackets.
+	/// Stores the JPEG bytes of the picture box image in the existing row whose security_xq3 is the
+	/// first INI value. The column name comes from the second INI value, with ']' doubled so it
+	/// stays inside the brackets.
 	/// </summary>
 	private void UpdateImage()
 	{
@@ -562,15 +564,16 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 			GetPrivateProfileString(az42.IniFilePath1, az42.Section2, string.Empty, nr, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
 			StringBuilder @do = new StringBuilder(256);
 			GetPrivateProfileString(az42.IniFilePath1, az42.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
-            SqlConnection SqlConnection1 = new SqlConnection(ConnectionSettings.GetConnectionString());
+            using SqlConnection SqlConnection1 = new SqlConnection(ConnectionSettings.GetConnectionString());
 
             SqlConnection1.Open();
-            string qq = $"UPDATE {az42.ev5} SET [" + nr.ToString().Replace("]", "]]") + "]" + $"= @[{az42.security_x12}] WHERE [{az42.security_xq3}] =";
-            SqlCommand SqlCommand1 = new SqlCommand(qq, SqlConnection1);
+            string qq = $"UPDATE {az42.ev5} SET [" + nr.ToString().Replace("]", "]]") + "]" + $"= @{az42.security_x12} WHERE [{az42.security_xq3}] = @{az42.security_xq3}";
+            using SqlCommand SqlCommand1 = new SqlCommand(qq, SqlConnection1);
             Image pictureImage = pictureBox.Image;
             MemoryStream pictureStream = new MemoryStream();
             pictureImage.Save(pictureStream, System.Drawing.Imaging.ImageFormat.Jpeg);
             SqlCommand1.Parameters.AddWithValue(az42.security_x12, pictureStream.ToArray());
+            SqlCommand1.Parameters.AddWithValue(az42.security_xq3, dr.ToString());
             if (nr.ToString() != string.Empty)
             {
                 SqlCommand1.ExecuteNonQuery();
@@ -733,7 +736,7 @@ internal sealed class ErrorLogger
 	{
 		try
 		{
-			FileInfo fileInfo=new FileInfo(System.Windows.Forms.Application.StartupPath + "Error.log");
+			FileInfo fileInfo=new FileInfo(Path.Combine(System.Windows.Forms.Application.StartupPath, "Error.log"));
 			// Once the log grows past 1,000,000 bytes it is deleted, and the next write starts a
 			// new file.
 			if (fileInfo.Length > 1000000L)
@@ -745,7 +748,7 @@ internal sealed class ErrorLogger
 		}
 		try
 		{
-			StreamWriter sw=File.AppendText(System.Windows.Forms.Application.StartupPath + "Error.log");
+			StreamWriter sw=File.AppendText(Path.Combine(System.Windows.Forms.Application.StartupPath, "Error.log"));
 			sw.WriteLine("Date: " + tarikh);
 			sw.WriteLine("Tag: " + tag);
 			sw.WriteLine("Message: " + message);

@@ -2,8 +2,9 @@
 // It takes any login and answers PRELOGIN with encryption not supported, so no TLS is spoken.
 // It runs INSERT INTO t(cols) VALUES(@p, ...) sent through sp_executesql for real: each row is
 // stored under the data folder as t/N/column, one file per column (binary values as raw bytes,
-// text as UTF-8, numbers and times as text), and one row affected is answered. Any other
-// statement, or a parameter that was not sent, gets a TDS error, as SQL Server would give.
+// text as UTF-8, numbers and times as text), and one row affected is answered. It runs
+// UPDATE t SET [column] = @p WHERE [key] = @q too, on the stored rows whose key holds @q.
+// Any other statement, or a parameter that was not sent, gets a TDS error, as SQL Server would give.
 // Start: mono SqlServerStub.exe PORT DATA_FOLDER
 using System;
 using System.Collections.Generic;
@@ -20,6 +21,7 @@ public static class SqlServerStub
     private const int PacketSize = 4096;
     private static readonly object storeLock = new object();
     private static readonly Regex insert = new Regex(@"^\s*INSERT\s+INTO\s+\[?(\w+)\]?\s*\(([^)]*)\)\s*VALUES\s*\(([^)]*)\)\s*;?\s*$", RegexOptions.IgnoreCase);
+    private static readonly Regex update = new Regex(@"^\s*UPDATE\s+\[?(\w+)\]?\s+SET\s+\[((?:[^\]]|\]\])+)\]\s*=\s*(@\w+)\s+WHERE\s+\[?(\w+)\]?\s*=\s*(@\w+)\s*;?\s*$", RegexOptions.IgnoreCase);
 
     public static void Main(string[] args)
     {
@@ -279,10 +281,15 @@ public static class SqlServerStub
     /// </summary>
     private static byte[] Execute(string statement, Dictionary<string, object> parameters, string dataFolder, byte doneToken)
     {
+        Match change = update.Match(statement);
+        if (change.Success)
+        {
+            return Update(change, parameters, dataFolder, doneToken);
+        }
         Match match = insert.Match(statement);
         if (!match.Success)
         {
-            return Failure(doneToken, 102, "Incorrect syntax: this server runs only INSERT INTO t(cols) VALUES(@p, ...), not: " + statement);
+            return Failure(doneToken, 102, "Incorrect syntax: this server runs only INSERT INTO t(cols) VALUES(@p, ...) and UPDATE t SET [column] = @p WHERE [key] = @q, not: " + statement);
         }
         string[] columns = match.Groups[2].Value.Split(',');
         string[] names = match.Groups[3].Value.Split(',');
@@ -307,31 +314,77 @@ public static class SqlServerStub
             Directory.CreateDirectory(folder);
             for (int i = 0; i < columns.Length; i++)
             {
-                string file = Path.Combine(folder, columns[i].Trim().Trim('[', ']'));
-                if (row[i] is byte[])
+                Store(Path.Combine(folder, columns[i].Trim().Trim('[', ']')), row[i]);
+            }
+        }
+        return Affected(doneToken, 0xC3, 1);
+    }
+
+    /// <summary>
+    /// Runs UPDATE t SET [column] = @p WHERE [key] = @q: each stored row of t whose key file holds @q gets @p as its column.
+    /// </summary>
+    private static byte[] Update(Match match, Dictionary<string, object> parameters, string dataFolder, byte doneToken)
+    {
+        object value, key;
+        if (!parameters.TryGetValue(match.Groups[3].Value, out value) || !parameters.TryGetValue(match.Groups[5].Value, out key))
+        {
+            return Failure(doneToken, 137, "Must declare the scalar variable \"" + (parameters.ContainsKey(match.Groups[3].Value) ? match.Groups[5].Value : match.Groups[3].Value) + "\".");
+        }
+        int rows = 0;
+        lock (storeLock)
+        {
+            string table = Path.Combine(dataFolder, match.Groups[1].Value);
+            foreach (string folder in Directory.Exists(table) ? Directory.GetDirectories(table) : new string[0])
+            {
+                string keyFile = Path.Combine(folder, match.Groups[4].Value);
+                if (key != null && File.Exists(keyFile) && File.ReadAllText(keyFile) == Convert.ToString(key, CultureInfo.InvariantCulture))
                 {
-                    File.WriteAllBytes(file, (byte[])row[i]);
-                }
-                else if (row[i] is DateTime)
-                {
-                    File.WriteAllText(file, ((DateTime)row[i]).ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture));
-                }
-                else if (row[i] != null)
-                {
-                    File.WriteAllText(file, Convert.ToString(row[i], CultureInfo.InvariantCulture));
+                    Store(Path.Combine(folder, match.Groups[2].Value.Replace("]]", "]")), value);
+                    rows++;
                 }
             }
         }
+        return Affected(doneToken, 0xC5, rows);
+    }
+
+    /// <summary>
+    /// Writes a column's value: binary values as raw bytes, times and the rest as text; a null leaves no file.
+    /// </summary>
+    private static void Store(string file, object value)
+    {
+        if (value is byte[])
+        {
+            File.WriteAllBytes(file, (byte[])value);
+        }
+        else if (value is DateTime)
+        {
+            File.WriteAllText(file, ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture));
+        }
+        else if (value != null)
+        {
+            File.WriteAllText(file, Convert.ToString(value, CultureInfo.InvariantCulture));
+        }
+        else
+        {
+            File.Delete(file);
+        }
+    }
+
+    /// <summary>
+    /// The DONE tokens that answer a statement (command: 0xC3 INSERT, 0xC5 UPDATE) with the rows it affected.
+    /// </summary>
+    private static byte[] Affected(byte doneToken, ushort command, long rows)
+    {
         TokenWriter tokens = new TokenWriter();
         if (doneToken == 0xFE)
         {
-            tokens.Bytes(Done(0xFF, 0x10, 0xC3, 1));
+            tokens.Bytes(Done(0xFF, 0x10, command, rows));
             tokens.Bytes(0x79, 0, 0, 0, 0);
             tokens.Bytes(Done(0xFE, 0, 0xE0, 0));
         }
         else
         {
-            tokens.Bytes(Done(0xFD, 0x10, 0xC3, 1));
+            tokens.Bytes(Done(0xFD, 0x10, command, rows));
         }
         return tokens.ToArray();
     }
