@@ -34,6 +34,19 @@ public class BackupToolTests
     }
 
     [Fact]
+    public void BrowseCancelledKeepsTheBackupPath()
+    {
+        using (SqlBackupForm form = new SqlBackupForm())
+        {
+            form.Show();
+            TextBox path = TestFiles.Field<TextBox>(form, "textBoxBackupPath");
+            path.Text = "/var/backups/cards.bak";
+            Assert.Single(TestFiles.AnswerDialogs("DialogForm", () => TestFiles.Field<Button>(form, "buttonBrowse").PerformClick()));
+            Assert.Equal("/var/backups/cards.bak", path.Text);
+        }
+    }
+
+    [Fact]
     public void CooldownRestartsTheScheduleAfter120Ticks()
     {
         using (SqlBackupForm form = new SqlBackupForm())

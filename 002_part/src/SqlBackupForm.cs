@@ -164,7 +164,7 @@ public sealed class SqlBackupForm : Form
     {
         try
         {
-            SqlConnection connection = new SqlConnection(StringTable.ex(1552722183) + server + StringTable.ex(1552722196) + database + StringTable.ex(1552722236) + user + StringTable.ex(1552722257) + password);
+            using SqlConnection connection = new SqlConnection(StringTable.ex(1552722183) + server + StringTable.ex(1552722196) + database + StringTable.ex(1552722236) + user + StringTable.ex(1552722257) + password);
             connection.Open();
             if (checkBoxAppendDate.Checked)
             {
@@ -186,7 +186,7 @@ public sealed class SqlBackupForm : Form
                         StringTable.ex(1552722383) + comboBoxDatabase.Text + StringTable.ex(1552722413) + comboBoxDatabase.Text +
                         StringTable.ex(1552721932);
             int result = 0;
-            SqlCommand command = new SqlCommand(commandText, connection);
+            using SqlCommand command = new SqlCommand(commandText, connection);
             // A timeout of 0 means no time limit. A large backup can run longer than the default
             // 30 seconds, and the call blocks the UI thread until it ends.
             command.CommandTimeout = 0;
@@ -271,10 +271,11 @@ public sealed class SqlBackupForm : Form
     {
         try
         {
-            // The dialog result isn't checked. On cancel, FileName keeps its previous value, which
-            // is empty before the first choice.
-            saveFileDialog.ShowDialog();
-            textBoxBackupPath.Text = saveFileDialog.FileName;
+            // On cancel the backup path is left as it was.
+            if (saveFileDialog.ShowDialog() == DialogResult.OK)
+            {
+                textBoxBackupPath.Text = saveFileDialog.FileName;
+            }
         }
         catch (Exception ex)
         {
@@ -311,12 +312,12 @@ public sealed class SqlBackupForm : Form
             {
                 // The value is written under the current user's Run key, so only this user's logon
                 // starts the program, and it starts from the current executable path.
-                RegistryKey runKey = Registry.CurrentUser.OpenSubKey(StringTable.ex(1552723659), true);
+                using RegistryKey runKey = Registry.CurrentUser.OpenSubKey(StringTable.ex(1552723659), true);
                 runKey.SetValue(StringTable.ex(1552723703), System.Windows.Forms.Application.ExecutablePath.ToString());
             }
             else if (enable == false)
             {
-                RegistryKey runKey = Registry.CurrentUser.OpenSubKey(StringTable.ex(1552723659), true);
+                using RegistryKey runKey = Registry.CurrentUser.OpenSubKey(StringTable.ex(1552723659), true);
                 // DeleteValue throws when the value isn't present, for example when the box is
                 // unchecked before it was ever set. The catch logs that case.
                 runKey.DeleteValue(StringTable.ex(1552723703));
