@@ -303,7 +303,7 @@ public static class SqlServerStub
             string name = names[i].Trim();
             if (!name.StartsWith("@") || !parameters.TryGetValue(name, out row[i]))
             {
-                return Failure(doneToken, 137, "Must declare the scalar variable \"" + name + "\".");
+                return Undeclared(doneToken, name);
             }
         }
         lock (storeLock)
@@ -325,11 +325,15 @@ public static class SqlServerStub
     /// </summary>
     private static byte[] Update(Match match, Dictionary<string, object> parameters, string dataFolder, byte doneToken)
     {
-        object value, key;
-        if (!parameters.TryGetValue(match.Groups[3].Value, out value) || !parameters.TryGetValue(match.Groups[5].Value, out key))
+        foreach (string name in new[] { match.Groups[3].Value, match.Groups[5].Value })
         {
-            return Failure(doneToken, 137, "Must declare the scalar variable \"" + (parameters.ContainsKey(match.Groups[3].Value) ? match.Groups[5].Value : match.Groups[3].Value) + "\".");
+            if (!parameters.ContainsKey(name))
+            {
+                return Undeclared(doneToken, name);
+            }
         }
+        object value = parameters[match.Groups[3].Value], key = parameters[match.Groups[5].Value];
+        string keyText = key == null ? null : Convert.ToString(key, CultureInfo.InvariantCulture);
         int rows = 0;
         lock (storeLock)
         {
@@ -337,7 +341,7 @@ public static class SqlServerStub
             foreach (string folder in Directory.Exists(table) ? Directory.GetDirectories(table) : new string[0])
             {
                 string keyFile = Path.Combine(folder, match.Groups[4].Value);
-                if (key != null && File.Exists(keyFile) && File.ReadAllText(keyFile) == Convert.ToString(key, CultureInfo.InvariantCulture))
+                if (keyText != null && File.Exists(keyFile) && File.ReadAllText(keyFile) == keyText)
                 {
                     Store(Path.Combine(folder, match.Groups[2].Value.Replace("]]", "]")), value);
                     rows++;
@@ -387,6 +391,11 @@ public static class SqlServerStub
             tokens.Bytes(Done(0xFD, 0x10, command, rows));
         }
         return tokens.ToArray();
+    }
+
+    private static byte[] Undeclared(byte doneToken, string name)
+    {
+        return Failure(doneToken, 137, "Must declare the scalar variable \"" + name + "\".");
     }
 
     /// <summary>
