@@ -8,7 +8,7 @@ internal static class ImagePathResolver
 	/// <summary>
 	/// Writes the image as a .bmp file named after name in the temp folder and returns its path.
 	/// </summary>
-	public static string dm(string name, IntPtr dib, IntPtr bits)
+	public static string WriteTempBitmap(string name, IntPtr dib, IntPtr bits)
 	{
 		string path = Path.Combine(Path.GetTempPath(), name + ".bmp");
 		WriteBitmap(path, dib, bits);
@@ -44,7 +44,7 @@ internal static class ImageActions
 	/// <summary>
 	/// Offers name as the file name in a save dialog; on OK the image is written there as a .bmp file.
 	/// </summary>
-	public static void cj(string name, IntPtr dib, IntPtr bits)
+	public static void SaveAs(string name, IntPtr dib, IntPtr bits)
 	{
 		using (SaveFileDialog saveFileDialog = new SaveFileDialog())
 		{

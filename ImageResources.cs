@@ -5,7 +5,7 @@ internal static class ImageResources
     /// <summary>
     /// The logo: a blank placeholder.
     /// </summary>
-    public static Image fd()
+    public static Image Logo()
     {
         return new Bitmap(98, 86);
     }

@@ -411,7 +411,7 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 	{
 		try
 		{
-			ImageActions.cj(Text, dibPointer, bitsPointer);
+			ImageActions.SaveAs(Text, dibPointer, bitsPointer);
 		}
 		catch (System.Exception ss)
 		{
@@ -474,7 +474,7 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 			// The picture box is loaded from the file path returned for the current image, so
 			// InsertImage has an Image to encode. The form closes only if no exception is thrown
 			// before Close.
-			pictureBox.Image = System.Drawing.Image.FromFile(ImagePathResolver.dm(Text, dibPointer, bitsPointer));
+			pictureBox.Image = System.Drawing.Image.FromFile(ImagePathResolver.WriteTempBitmap(Text, dibPointer, bitsPointer));
 			InsertImage();
 
 			Close();
@@ -597,7 +597,7 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 		{
             // Same loading step as the capture button, but the result goes to UpdateImage instead
             // of InsertImage.
-            pictureBox.Image = System.Drawing.Image.FromFile(ImagePathResolver.dm(Text, dibPointer, bitsPointer));
+            pictureBox.Image = System.Drawing.Image.FromFile(ImagePathResolver.WriteTempBitmap(Text, dibPointer, bitsPointer));
             UpdateImage();
 
 			Close();
@@ -619,7 +619,7 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
             StringBuilder @do = new StringBuilder(256);
             GetPrivateProfileString(az42.IniFilePath1, az42.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
             // The three INI values are joined with '/' and passed in place of the window title.
-            ImageActions.cj(dr + "/" + nr + "/" + @do, dibPointer, bitsPointer);
+            ImageActions.SaveAs(dr + "/" + nr + "/" + @do, dibPointer, bitsPointer);
         }
         catch (Exception ss)
         {
@@ -645,7 +645,7 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 	{
 		try
 		{
-			ImageActions.cj(Text, dibPointer, bitsPointer);
+			ImageActions.SaveAs(Text, dibPointer, bitsPointer);
 		}
 		catch (System.Exception ss)
 		{
@@ -692,11 +692,11 @@ internal sealed class NativeBitmapBuffer
 		bufferTag = 5;
 		// The block is locked, written, then unlocked. The 16-bit 1 goes at offset 0 and arg goes
 		// as 32 bits at offset 2. The handle is kept until the finalizer releases it.
-		bufferHandle = NativeMemory.ir(66, 6);
-		IntPtr now12 = NativeMemory.jm(bufferHandle);
+		bufferHandle = NativeMemory.GlobalAlloc(66, 6);
+		IntPtr now12 = NativeMemory.GlobalLock(bufferHandle);
 		Marshal.WriteInt16(now12, 0, (short)1);
 		Marshal.WriteInt32(now12, 2, (int)arg);
-		NativeMemory.jn(bufferHandle);
+		NativeMemory.GlobalUnlock(bufferHandle);
 	}
 
 	~ NativeBitmapBuffer()
@@ -705,7 +705,7 @@ internal sealed class NativeBitmapBuffer
 		// second constructor.
 		if (!bufferHandle.Equals(IntPtr.Zero))
 		{
-			NativeMemory.it(bufferHandle);
+			NativeMemory.GlobalFree(bufferHandle);
 		}
 	}
 
@@ -839,13 +839,13 @@ internal sealed class ConnectionSettings
             MessageBox.Show("First give a config to the twain INI file", "Setup", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
 		}
 		arp[0] = "Data Source=";
-		arp[1] = SettingsValueReader.ii(stringBuilder.ToString(), "");
+		arp[1] = SettingsValueReader.ValueOrDefault(stringBuilder.ToString(), "");
 		arp[2] = ";Initial Catalog=";
-		arp[3] = SettingsValueReader.ii(stringBuilder6.ToString(), "");
+		arp[3] = SettingsValueReader.ValueOrDefault(stringBuilder6.ToString(), "");
 		arp[4] = ";User Id=";
-		arp[5] = SettingsValueReader.ii(stringBuilder2.ToString(), "");
+		arp[5] = SettingsValueReader.ValueOrDefault(stringBuilder2.ToString(), "");
 		arp[6] = ";Password=";
-		arp[7] = SettingsValueReader.ii(stringBuilder7.ToString(), "");
+		arp[7] = SettingsValueReader.ValueOrDefault(stringBuilder7.ToString(), "");
 		return string.Concat(arp);
 	}
 

@@ -36,8 +36,8 @@ internal enum PixelFormatCode : short
 
 internal sealed class NativeMemory
 {
-	[DllImport("kernel32.dll", EntryPoint = "GlobalAlloc", ExactSpelling = true)] internal static extern IntPtr ir(int flags, int size);
-	[DllImport("kernel32.dll", EntryPoint = "GlobalLock", ExactSpelling = true)] internal static extern IntPtr jm(IntPtr handle);
-	[DllImport("kernel32.dll", EntryPoint = "GlobalUnlock", ExactSpelling = true)] internal static extern bool jn(IntPtr handle);
-	[DllImport("kernel32.dll", EntryPoint = "GlobalFree", ExactSpelling = true)] internal static extern IntPtr it(IntPtr handle);
+	[DllImport("kernel32.dll", EntryPoint = "GlobalAlloc", ExactSpelling = true)] internal static extern IntPtr GlobalAlloc(int flags, int size);
+	[DllImport("kernel32.dll", EntryPoint = "GlobalLock", ExactSpelling = true)] internal static extern IntPtr GlobalLock(IntPtr handle);
+	[DllImport("kernel32.dll", EntryPoint = "GlobalUnlock", ExactSpelling = true)] internal static extern bool GlobalUnlock(IntPtr handle);
+	[DllImport("kernel32.dll", EntryPoint = "GlobalFree", ExactSpelling = true)] internal static extern IntPtr GlobalFree(IntPtr handle);
 }

@@ -23,7 +23,7 @@ internal static class SettingsValueReader
 	/// <summary>
 	/// The INI value as read, or fallback when it is empty.
 	/// </summary>
-	public static string ii(string value, string fallback)
+	public static string ValueOrDefault(string value, string fallback)
 	{
 		return value.Length == 0 ? fallback : value;
 	}

@@ -8,7 +8,7 @@ using System.Text;
 /// </summary>
 internal static class SettingsCipher
 {
-    public static string ef(string text, string key)
+    public static string Encrypt(string text, string key)
     {
         using (Aes aes = Aes.Create())
         {
@@ -25,7 +25,7 @@ internal static class SettingsCipher
     /// <summary>
     /// The empty string, as a missing key reads, decrypts to the empty string.
     /// </summary>
-    public static string eg(string text, string key)
+    public static string Decrypt(string text, string key)
     {
         if (text.Length == 0)
         {

@@ -81,49 +81,49 @@ public sealed class SqlBackupForm : Form
             // decryptor as is.
             StringBuilder serverBuffer = new StringBuilder(255);
             GetPrivateProfileString(StringTable.ex(1552722922), StringTable.ex(1552722939), string.Empty, serverBuffer, 255, System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            textBoxServer.Text = SettingsCipher.eg(serverBuffer.ToString(), string.Empty);
+            textBoxServer.Text = SettingsCipher.Decrypt(serverBuffer.ToString(), string.Empty);
 
             StringBuilder databaseBuffer = new StringBuilder(255);
             GetPrivateProfileString(StringTable.ex(1552722922), StringTable.ex(1552722451), string.Empty, databaseBuffer, 255, System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
             // The database combo holds only the single stored name. Selecting index 0 matters
             // because the backup calls read SelectedItem, which would be null otherwise.
-            comboBoxDatabase.Items.Add(SettingsCipher.eg(databaseBuffer.ToString(), string.Empty));
+            comboBoxDatabase.Items.Add(SettingsCipher.Decrypt(databaseBuffer.ToString(), string.Empty));
             comboBoxDatabase.SelectedIndex = 0;
 
             StringBuilder userBuffer = new StringBuilder(255);
             GetPrivateProfileString(StringTable.ex(1552722922), StringTable.ex(1552722474), string.Empty, userBuffer, 255, System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            textBoxUser.Text = SettingsCipher.eg(userBuffer.ToString(), string.Empty);
+            textBoxUser.Text = SettingsCipher.Decrypt(userBuffer.ToString(), string.Empty);
 
             StringBuilder passwordBuffer = new StringBuilder(255);
             GetPrivateProfileString(StringTable.ex(1552722922), StringTable.ex(1552722493), string.Empty, passwordBuffer, 255, System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            textBoxPassword.Text = SettingsCipher.eg(passwordBuffer.ToString(), string.Empty);
+            textBoxPassword.Text = SettingsCipher.Decrypt(passwordBuffer.ToString(), string.Empty);
 
             StringBuilder pathBuffer = new StringBuilder(255);
             GetPrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722496), string.Empty, pathBuffer, 255, System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            textBoxBackupPath.Text = SettingsCipher.eg(pathBuffer.ToString(), string.Empty);
+            textBoxBackupPath.Text = SettingsCipher.Decrypt(pathBuffer.ToString(), string.Empty);
 
             StringBuilder dayBuffer = new StringBuilder(255);
             GetPrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722542), string.Empty, dayBuffer, 255, System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            comboBoxDay.SelectedItem = SettingsCipher.eg(dayBuffer.ToString(), string.Empty);
+            comboBoxDay.SelectedItem = SettingsCipher.Decrypt(dayBuffer.ToString(), string.Empty);
 
             StringBuilder timeBuffer = new StringBuilder(255);
             GetPrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722528), string.Empty, timeBuffer, 255, System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            maskedTextBoxTime.Text = SettingsCipher.eg(timeBuffer.ToString(), string.Empty);
+            maskedTextBoxTime.Text = SettingsCipher.Decrypt(timeBuffer.ToString(), string.Empty);
 
             StringBuilder appendDateBuffer = new StringBuilder(255);
             GetPrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722574), string.Empty, appendDateBuffer, 255, System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
             // Convert.ToBoolean throws FormatException on an empty or non-boolean string. When
             // that happens, the catch skips every setting read after this point, so the read order
             // decides what still loads.
-            checkBoxAppendDate.Checked = Convert.ToBoolean(SettingsCipher.eg(appendDateBuffer.ToString(), string.Empty));
+            checkBoxAppendDate.Checked = Convert.ToBoolean(SettingsCipher.Decrypt(appendDateBuffer.ToString(), string.Empty));
 
             StringBuilder showMessageBuffer = new StringBuilder(255);
             GetPrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722580), string.Empty, showMessageBuffer, 255, System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            checkBoxShowMessage.Checked = Convert.ToBoolean(SettingsCipher.eg(showMessageBuffer.ToString(), string.Empty));
+            checkBoxShowMessage.Checked = Convert.ToBoolean(SettingsCipher.Decrypt(showMessageBuffer.ToString(), string.Empty));
 
             StringBuilder startupBuffer = new StringBuilder(255);
             GetPrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722623), string.Empty, startupBuffer, 255, System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            checkBoxStartup.Checked = Convert.ToBoolean(SettingsCipher.eg(startupBuffer.ToString(), string.Empty));
+            checkBoxStartup.Checked = Convert.ToBoolean(SettingsCipher.Decrypt(startupBuffer.ToString(), string.Empty));
         }
         catch (Exception ex)
         {
@@ -137,14 +137,14 @@ public sealed class SqlBackupForm : Form
         {
             // Each value is encrypted before it is written to the INI file next to the executable,
             // matching the decryption in Load.
-            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722496), SettingsCipher.ef(textBoxBackupPath.Text, string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
+            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722496), SettingsCipher.Encrypt(textBoxBackupPath.Text, string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
             // SelectedItem is never null here after Load, because index 0 is set there and the
             // list is DropDownList.
-            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722542), SettingsCipher.ef(comboBoxDay.SelectedItem.ToString(), string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722528), SettingsCipher.ef(maskedTextBoxTime.Text, string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722574), SettingsCipher.ef(checkBoxAppendDate.Checked.ToString(), string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722580), SettingsCipher.ef(checkBoxShowMessage.Checked.ToString(), string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
-            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722623), SettingsCipher.ef(checkBoxStartup.Checked.ToString(), string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
+            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722542), SettingsCipher.Encrypt(comboBoxDay.SelectedItem.ToString(), string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
+            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722528), SettingsCipher.Encrypt(maskedTextBoxTime.Text, string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
+            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722574), SettingsCipher.Encrypt(checkBoxAppendDate.Checked.ToString(), string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
+            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722580), SettingsCipher.Encrypt(checkBoxShowMessage.Checked.ToString(), string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
+            WritePrivateProfileString(StringTable.ex(1552722480), StringTable.ex(1552722623), SettingsCipher.Encrypt(checkBoxStartup.Checked.ToString(), string.Empty), System.Windows.Forms.Application.StartupPath + StringTable.ex(1552722446));
             MessageBox.Show(StringTable.ex(1552722609), StringTable.ex(1552722686), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
         catch (Exception ex)
@@ -234,9 +234,9 @@ public sealed class SqlBackupForm : Form
                 if (checkBoxShowMessage.Checked == true)
                 {
                     MessageForm failedForm = new MessageForm();
-                    failedForm.el.Text = StringTable.ex(1552723930) + System.Environment.NewLine +
+                    failedForm.messageLabel.Text = StringTable.ex(1552723930) + System.Environment.NewLine +
                         System.Environment.NewLine + StringTable.ex(1552723481);
-                    failedForm.el.ForeColor = Color.Red;
+                    failedForm.messageLabel.ForeColor = Color.Red;
                     failedForm.Show();
                 }
             }
@@ -259,9 +259,9 @@ public sealed class SqlBackupForm : Form
             if (checkBoxShowMessage.Checked == true)
             {
                 MessageForm errorForm = new MessageForm();
-                errorForm.el.Text = StringTable.ex(1552723930) + System.Environment.NewLine +
+                errorForm.messageLabel.Text = StringTable.ex(1552723930) + System.Environment.NewLine +
                     System.Environment.NewLine + StringTable.ex(1552723481);
-                errorForm.el.ForeColor = Color.Red;
+                errorForm.messageLabel.ForeColor = Color.Red;
                 errorForm.Show();
             }
         }
@@ -584,7 +584,7 @@ public sealed class SqlBackupForm : Form
         // 
         // pictureBoxLogo
         // 
-        this.pictureBoxLogo.Image = ImageResources.fd();
+        this.pictureBoxLogo.Image = ImageResources.Logo();
         this.pictureBoxLogo.Location = new System.Drawing.Point(10, 18);
         this.pictureBoxLogo.Name = StringTable.ex(1552723408);
         this.pictureBoxLogo.Size = new System.Drawing.Size(98, 86);

@@ -12,9 +12,9 @@ internal static class TwainCamera
 	public static IntPtr Acquire(string bmpPath)
 	{
 		byte[] file = File.ReadAllBytes(bmpPath);
-		IntPtr handle = NativeMemory.ir(66, file.Length - 14);
-		Marshal.Copy(file, 14, NativeMemory.jm(handle), file.Length - 14);
-		NativeMemory.jn(handle);
+		IntPtr handle = NativeMemory.GlobalAlloc(66, file.Length - 14);
+		Marshal.Copy(file, 14, NativeMemory.GlobalLock(handle), file.Length - 14);
+		NativeMemory.GlobalUnlock(handle);
 		return handle;
 	}
 }

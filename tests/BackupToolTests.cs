@@ -8,10 +8,10 @@ public class BackupToolTests
     [Fact]
     public void CipherRoundTripsAndTheEmptyStringDecryptsToEmpty()
     {
-        string encrypted = SettingsCipher.ef("/var/backups/cards.bak", string.Empty);
+        string encrypted = SettingsCipher.Encrypt("/var/backups/cards.bak", string.Empty);
         Assert.DoesNotContain("cards", encrypted);
-        Assert.Equal("/var/backups/cards.bak", SettingsCipher.eg(encrypted, string.Empty));
-        Assert.Equal(string.Empty, SettingsCipher.eg(string.Empty, string.Empty));
+        Assert.Equal("/var/backups/cards.bak", SettingsCipher.Decrypt(encrypted, string.Empty));
+        Assert.Equal(string.Empty, SettingsCipher.Decrypt(string.Empty, string.Empty));
     }
 
     [Fact]

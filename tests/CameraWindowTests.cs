@@ -67,7 +67,7 @@ public class CameraWindowTests
     public void CapturedPictureFileOpensAsTheSamePicture()
     {
         using (ImageViewerForm form = new ImageViewerForm(TwainCamera.Acquire(TestFiles.WriteBmp(30, 20, 24))))
-        using (Bitmap picture = new Bitmap(ImagePathResolver.dm("capture test", TestFiles.Field<IntPtr>(form, "dibPointer"), TestFiles.Field<IntPtr>(form, "bitsPointer"))))
+        using (Bitmap picture = new Bitmap(ImagePathResolver.WriteTempBitmap("capture test", TestFiles.Field<IntPtr>(form, "dibPointer"), TestFiles.Field<IntPtr>(form, "bitsPointer"))))
         {
             Assert.Equal(new Size(30, 20), picture.Size);
             for (int y = 0; y < 20; y++)
