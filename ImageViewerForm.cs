@@ -508,28 +508,28 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 		{
 
 			StringBuilder dr = new StringBuilder(256);
-			GetPrivateProfileString(az42.IniFilePath1, az42.Section1, string.Empty, dr, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section1, string.Empty, dr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
 			StringBuilder nr = new StringBuilder(256);
-			GetPrivateProfileString(az42.IniFilePath1, az42.Section2, string.Empty, nr, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section2, string.Empty, nr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
 			StringBuilder @do = new StringBuilder(256);
-			GetPrivateProfileString(az42.IniFilePath1, az42.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
 
 			using SqlConnection SqlConnection1 = new SqlConnection(ConnectionSettings.GetConnectionString());
 			SqlConnection1.Open();
-            using SqlCommand SqlCommand1 = new SqlCommand($"INSERT INTO {az42.ev5}({az42.security_x12},{az42.security_xq3},[{az42.security_z26}],[{az42.security_z26}_{az42.absolutename40}],[{az42.security_z26}_{az42.securityname41}]) VALUES(@{az42.security_x12},@{az42.security_xq3},@{az42.security_z26},@{az42.absolutename40},@{az42.securityname41})", SqlConnection1);
+            using SqlCommand SqlCommand1 = new SqlCommand($"INSERT INTO {CardStoreNames.Table}({CardStoreNames.PictureColumn},{CardStoreNames.CardColumn},[{CardStoreNames.Section2Column}],[{CardStoreNames.Section2Column}_{CardStoreNames.Section3Suffix}],[{CardStoreNames.Section2Column}_{CardStoreNames.TimeSuffix}]) VALUES(@{CardStoreNames.PictureColumn},@{CardStoreNames.CardColumn},@{CardStoreNames.Section2Column},@{CardStoreNames.Section3Suffix},@{CardStoreNames.TimeSuffix})", SqlConnection1);
 			Image pictureImage = pictureBox.Image;
             MemoryStream pictureStream = new MemoryStream();
 			pictureImage.Save(pictureStream, System.Drawing.Imaging.ImageFormat.Jpeg);
-            SqlCommand1.Parameters.AddWithValue(az42.security_x12, pictureStream.ToArray());
-            SqlCommand1.Parameters.AddWithValue(az42.security_xq3, dr.ToString());
-            SqlCommand1.Parameters.Add(az42.security_z26, SqlDbType.NVarChar, 20);
-            SqlCommand1.Parameters[az42.security_z26].Value = nr.ToString();
-            SqlCommand1.Parameters.Add(az42.absolutename40, SqlDbType.Int);
+            SqlCommand1.Parameters.AddWithValue(CardStoreNames.PictureColumn, pictureStream.ToArray());
+            SqlCommand1.Parameters.AddWithValue(CardStoreNames.CardColumn, dr.ToString());
+            SqlCommand1.Parameters.Add(CardStoreNames.Section2Column, SqlDbType.NVarChar, 20);
+            SqlCommand1.Parameters[CardStoreNames.Section2Column].Value = nr.ToString();
+            SqlCommand1.Parameters.Add(CardStoreNames.Section3Suffix, SqlDbType.Int);
             // The INI text is given to an Int parameter, so text that is not a number makes
             // ExecuteNonQuery throw. The error lands in the catch and is logged.
-            SqlCommand1.Parameters[az42.absolutename40].Value = @do.ToString();
-            SqlCommand1.Parameters.Add(az42.securityname41, SqlDbType.DateTime);
-            SqlCommand1.Parameters[az42.securityname41].Value = System.DateTime.Now;
+            SqlCommand1.Parameters[CardStoreNames.Section3Suffix].Value = @do.ToString();
+            SqlCommand1.Parameters.Add(CardStoreNames.TimeSuffix, SqlDbType.DateTime);
+            SqlCommand1.Parameters[CardStoreNames.TimeSuffix].Value = System.DateTime.Now;
 			// The row is written only when the second INI value is non-empty. Otherwise the user
 			// is prompted and nothing is stored, but the connection is still opened and closed.
 			if (nr.ToString()!=string.Empty)
@@ -559,21 +559,21 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 		try
 		{
 			StringBuilder dr = new StringBuilder(256);
-			GetPrivateProfileString(az42.IniFilePath1, az42.Section1, string.Empty, dr, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section1, string.Empty, dr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
 			StringBuilder nr = new StringBuilder(256);
-			GetPrivateProfileString(az42.IniFilePath1, az42.Section2, string.Empty, nr, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section2, string.Empty, nr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
 			StringBuilder @do = new StringBuilder(256);
-			GetPrivateProfileString(az42.IniFilePath1, az42.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
             using SqlConnection SqlConnection1 = new SqlConnection(ConnectionSettings.GetConnectionString());
 
             SqlConnection1.Open();
-            string qq = $"UPDATE {az42.ev5} SET [" + nr.ToString().Replace("]", "]]") + "]" + $"= @{az42.security_x12} WHERE [{az42.security_xq3}] = @{az42.security_xq3}";
+            string qq = $"UPDATE {CardStoreNames.Table} SET [" + nr.ToString().Replace("]", "]]") + "]" + $"= @{CardStoreNames.PictureColumn} WHERE [{CardStoreNames.CardColumn}] = @{CardStoreNames.CardColumn}";
             using SqlCommand SqlCommand1 = new SqlCommand(qq, SqlConnection1);
             Image pictureImage = pictureBox.Image;
             MemoryStream pictureStream = new MemoryStream();
             pictureImage.Save(pictureStream, System.Drawing.Imaging.ImageFormat.Jpeg);
-            SqlCommand1.Parameters.AddWithValue(az42.security_x12, pictureStream.ToArray());
-            SqlCommand1.Parameters.AddWithValue(az42.security_xq3, dr.ToString());
+            SqlCommand1.Parameters.AddWithValue(CardStoreNames.PictureColumn, pictureStream.ToArray());
+            SqlCommand1.Parameters.AddWithValue(CardStoreNames.CardColumn, dr.ToString());
             if (nr.ToString() != string.Empty)
             {
                 SqlCommand1.ExecuteNonQuery();
@@ -613,11 +613,11 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 		try
 		{
             StringBuilder dr = new StringBuilder(256);
-            GetPrivateProfileString(az42.IniFilePath1, az42.Section1, string.Empty, dr, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
+            GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section1, string.Empty, dr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
             StringBuilder nr = new StringBuilder(256);
-            GetPrivateProfileString(az42.IniFilePath1, az42.Section2, string.Empty, nr, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
+            GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section2, string.Empty, nr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
             StringBuilder @do = new StringBuilder(256);
-            GetPrivateProfileString(az42.IniFilePath1, az42.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + az42.IniFilePathextention);
+            GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
             // The three INI values are joined with '/' and passed in place of the window title.
             ImageActions.SaveAs(dr + "/" + nr + "/" + @do, dibPointer, bitsPointer);
         }
