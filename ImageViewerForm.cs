@@ -507,12 +507,12 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 		try
 		{
 
-			StringBuilder dr = new StringBuilder(256);
-			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section1, string.Empty, dr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
-			StringBuilder nr = new StringBuilder(256);
-			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section2, string.Empty, nr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
-			StringBuilder @do = new StringBuilder(256);
-			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
+			StringBuilder section1 = new StringBuilder(256);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section1, string.Empty, section1, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
+			StringBuilder section2 = new StringBuilder(256);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section2, string.Empty, section2, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
+			StringBuilder section3 = new StringBuilder(256);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section3, string.Empty, section3, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
 
 			using SqlConnection SqlConnection1 = new SqlConnection(ConnectionSettings.GetConnectionString());
 			SqlConnection1.Open();
@@ -521,18 +521,18 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
             MemoryStream pictureStream = new MemoryStream();
 			pictureImage.Save(pictureStream, System.Drawing.Imaging.ImageFormat.Jpeg);
             SqlCommand1.Parameters.AddWithValue(CardStoreNames.PictureColumn, pictureStream.ToArray());
-            SqlCommand1.Parameters.AddWithValue(CardStoreNames.CardColumn, dr.ToString());
+            SqlCommand1.Parameters.AddWithValue(CardStoreNames.CardColumn, section1.ToString());
             SqlCommand1.Parameters.Add(CardStoreNames.Section2Column, SqlDbType.NVarChar, 20);
-            SqlCommand1.Parameters[CardStoreNames.Section2Column].Value = nr.ToString();
+            SqlCommand1.Parameters[CardStoreNames.Section2Column].Value = section2.ToString();
             SqlCommand1.Parameters.Add(CardStoreNames.Section3Suffix, SqlDbType.Int);
             // The INI text is given to an Int parameter, so text that is not a number makes
             // ExecuteNonQuery throw. The error lands in the catch and is logged.
-            SqlCommand1.Parameters[CardStoreNames.Section3Suffix].Value = @do.ToString();
+            SqlCommand1.Parameters[CardStoreNames.Section3Suffix].Value = section3.ToString();
             SqlCommand1.Parameters.Add(CardStoreNames.TimeSuffix, SqlDbType.DateTime);
             SqlCommand1.Parameters[CardStoreNames.TimeSuffix].Value = System.DateTime.Now;
 			// The row is written only when the second INI value is non-empty. Otherwise the user
 			// is prompted and nothing is stored, but the connection is still opened and closed.
-			if (nr.ToString()!=string.Empty)
+			if (section2.ToString()!=string.Empty)
             {
 				SqlCommand1.ExecuteNonQuery();
             }
@@ -558,23 +558,23 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 	{
 		try
 		{
-			StringBuilder dr = new StringBuilder(256);
-			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section1, string.Empty, dr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
-			StringBuilder nr = new StringBuilder(256);
-			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section2, string.Empty, nr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
-			StringBuilder @do = new StringBuilder(256);
-			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
+			StringBuilder section1 = new StringBuilder(256);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section1, string.Empty, section1, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
+			StringBuilder section2 = new StringBuilder(256);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section2, string.Empty, section2, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
+			StringBuilder section3 = new StringBuilder(256);
+			GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section3, string.Empty, section3, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
             using SqlConnection SqlConnection1 = new SqlConnection(ConnectionSettings.GetConnectionString());
 
             SqlConnection1.Open();
-            string qq = $"UPDATE {CardStoreNames.Table} SET [" + nr.ToString().Replace("]", "]]") + "]" + $"= @{CardStoreNames.PictureColumn} WHERE [{CardStoreNames.CardColumn}] = @{CardStoreNames.CardColumn}";
-            using SqlCommand SqlCommand1 = new SqlCommand(qq, SqlConnection1);
+            string commandText = $"UPDATE {CardStoreNames.Table} SET [" + section2.ToString().Replace("]", "]]") + "]" + $"= @{CardStoreNames.PictureColumn} WHERE [{CardStoreNames.CardColumn}] = @{CardStoreNames.CardColumn}";
+            using SqlCommand SqlCommand1 = new SqlCommand(commandText, SqlConnection1);
             Image pictureImage = pictureBox.Image;
             MemoryStream pictureStream = new MemoryStream();
             pictureImage.Save(pictureStream, System.Drawing.Imaging.ImageFormat.Jpeg);
             SqlCommand1.Parameters.AddWithValue(CardStoreNames.PictureColumn, pictureStream.ToArray());
-            SqlCommand1.Parameters.AddWithValue(CardStoreNames.CardColumn, dr.ToString());
-            if (nr.ToString() != string.Empty)
+            SqlCommand1.Parameters.AddWithValue(CardStoreNames.CardColumn, section1.ToString());
+            if (section2.ToString() != string.Empty)
             {
                 SqlCommand1.ExecuteNonQuery();
             }
@@ -612,14 +612,14 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 	{
 		try
 		{
-            StringBuilder dr = new StringBuilder(256);
-            GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section1, string.Empty, dr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
-            StringBuilder nr = new StringBuilder(256);
-            GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section2, string.Empty, nr, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
-            StringBuilder @do = new StringBuilder(256);
-            GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section3, string.Empty, @do, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
+            StringBuilder section1 = new StringBuilder(256);
+            GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section1, string.Empty, section1, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
+            StringBuilder section2 = new StringBuilder(256);
+            GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section2, string.Empty, section2, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
+            StringBuilder section3 = new StringBuilder(256);
+            GetPrivateProfileString(CardStoreNames.IniSection, CardStoreNames.Section3, string.Empty, section3, 255, System.Windows.Forms.Application.StartupPath + CardStoreNames.IniFileExtension);
             // The three INI values are joined with '/' and passed in place of the window title.
-            ImageActions.SaveAs(dr + "/" + nr + "/" + @do, dibPointer, bitsPointer);
+            ImageActions.SaveAs(section1 + "/" + section2 + "/" + section3, dibPointer, bitsPointer);
         }
         catch (Exception ss)
         {
