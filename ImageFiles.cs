@@ -24,7 +24,7 @@ internal static class ImagePathResolver
 		ImageHeader header = new ImageHeader();
 		Marshal.PtrToStructure(dib, header);
 		byte[] head = new byte[(long)bits - (long)dib];
-		byte[] pixels = new byte[(((header.fb * header.fe + 31) & ~31) >> 3) * Math.Abs(header.fc)];
+		byte[] pixels = new byte[(((header.biWidth * header.biBitCount + 31) & ~31) >> 3) * Math.Abs(header.biHeight)];
 		Marshal.Copy(dib, head, 0, head.Length);
 		Marshal.Copy(bits, pixels, 0, pixels.Length);
 		using (BinaryWriter writer = new BinaryWriter(File.Create(path)))

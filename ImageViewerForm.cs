@@ -433,31 +433,31 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 			imageHeader = new ImageHeader();
 			Marshal.PtrToStructure(hDIB, imageHeader);
 			imageRect.X = imageRect.Y = 0;
-			imageRect.Width = imageHeader.fb;
-			imageRect.Height = imageHeader.fc;
+			imageRect.Width = imageHeader.biWidth;
+			imageRect.Height = imageHeader.biHeight;
 
 
-			if(imageHeader.fg == 0)
+			if(imageHeader.biSizeImage == 0)
 			{
 				// When this header value is zero, a size is computed from the values copied into
 				// imageRect, with rows rounded up to a multiple of 32 bits. For example, 100 × 24
 				// gives (2400 + 31) & ~31 = 2400 bits, which is 300 bytes per row, times the row
 				// count.
-				imageHeader.fg = (((imageHeader.fb * imageHeader.fe + 31) & ~31) >> 3)* imageHeader.fc;
+				imageHeader.biSizeImage = (((imageHeader.biWidth * imageHeader.biBitCount + 31) & ~31) >> 3)* imageHeader.biHeight;
 			}
 
-			int lpSrcBits = imageHeader.fj;
-			// A zero in this header value with 8 or fewer in fe means the full table of 1 << fe
-			// entries. For example, fe = 8 gives 256.
-			if((lpSrcBits == 0) && (imageHeader.fe <= 8))
+			int lpSrcBits = imageHeader.biClrUsed;
+			// A zero in this header value with 8 or fewer in biBitCount means the full table of
+			// 1 << biBitCount entries. For example, biBitCount = 8 gives 256.
+			if((lpSrcBits == 0) && (imageHeader.biBitCount <= 8))
 			{
-				lpSrcBits = 1 << imageHeader.fe;
+				lpSrcBits = 1 << imageHeader.biBitCount;
 			}
 
-			// The pixel bits start after the header (fa bytes) and the table entries (4 bytes
+			// The pixel bits start after the header (biSize bytes) and the table entries (4 bytes
 			// each). Adding them to the locked pointer gives the bits address passed to
 			// SetDIBitsToDevice.
-			returnValue = hDIB + lpSrcBits * 4 + imageHeader.fa;
+			returnValue = hDIB + lpSrcBits * 4 + imageHeader.biSize;
 		}
 		catch (System.Exception ss)
 		{

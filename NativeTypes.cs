@@ -7,27 +7,27 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Pack = 2)]
 internal sealed class ImageHeader
 {
-	public int fa;
+	public int biSize;
 
-	public int fb;
+	public int biWidth;
 
-	public int fc;
+	public int biHeight;
 
-	public short fd;
+	public short biPlanes;
 
-	public short fe;
+	public short biBitCount;
 
-	public int ff;
+	public int biCompression;
 
-	public int fg;
+	public int biSizeImage;
 
-	public int fh;
+	public int biXPelsPerMeter;
 
-	public int fi;
+	public int biYPelsPerMeter;
 
-	public int fj;
+	public int biClrUsed;
 
-	public int fk;
+	public int biClrImportant;
 }
 
 internal enum PixelFormatCode : short

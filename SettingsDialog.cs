@@ -11,7 +11,7 @@ internal sealed class SettingsDialog : Form
 		Label headerLabel = new Label();
 		headerLabel.Location = new Point(12, 12);
 		headerLabel.Size = new Size(260, 80);
-		headerLabel.Text = "Width: " + header.fb + "\nHeight: " + header.fc + "\nBits per pixel: " + header.fe + "\nImage size: " + header.fg + " bytes";
+		headerLabel.Text = "Width: " + header.biWidth + "\nHeight: " + header.biHeight + "\nBits per pixel: " + header.biBitCount + "\nImage size: " + header.biSizeImage + " bytes";
 		Button okButton = new Button();
 		okButton.Location = new Point(197, 100);
 		okButton.Text = "OK";

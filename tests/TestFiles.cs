@@ -18,7 +18,7 @@ internal static class TestFiles
     public static readonly string ErrorLogPath = Path.Combine(Application.StartupPath, "Error.log");
 
     /// <summary>
-    /// Writes a bottom-up .bmp: 24-bit, or 8-bit with a 256-entry grey table and fj (colours used) 0.
+    /// Writes a bottom-up .bmp: 24-bit, or 8-bit with a 256-entry grey table and biClrUsed 0.
     /// </summary>
     public static string WriteBmp(int width, int height, short bitCount)
     {
