@@ -285,10 +285,6 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 	{
 		try
 		{
-			Rectangle rect;
-
-			rect = ClientRectangle;
-
 			var rcPaint = e.ClipRectangle;
 
 			Point pt = AutoScrollPosition;
@@ -446,18 +442,18 @@ public sealed class ImageViewerForm : System.Windows.Forms.Form
 				imageHeader.biSizeImage = (((imageHeader.biWidth * imageHeader.biBitCount + 31) & ~31) >> 3)* imageHeader.biHeight;
 			}
 
-			int lpSrcBits = imageHeader.biClrUsed;
+			int colorCount = imageHeader.biClrUsed;
 			// A zero in this header value with 8 or fewer in biBitCount means the full table of
 			// 1 << biBitCount entries. For example, biBitCount = 8 gives 256.
-			if((lpSrcBits == 0) && (imageHeader.biBitCount <= 8))
+			if((colorCount == 0) && (imageHeader.biBitCount <= 8))
 			{
-				lpSrcBits = 1 << imageHeader.biBitCount;
+				colorCount = 1 << imageHeader.biBitCount;
 			}
 
 			// The pixel bits start after the header (biSize bytes) and the table entries (4 bytes
 			// each). Adding them to the locked pointer gives the bits address passed to
 			// SetDIBitsToDevice.
-			returnValue = hDIB + lpSrcBits * 4 + imageHeader.biSize;
+			returnValue = hDIB + colorCount * 4 + imageHeader.biSize;
 		}
 		catch (System.Exception ss)
 		{
@@ -693,9 +689,9 @@ internal sealed class NativeBitmapBuffer
 		// The block is locked, written, then unlocked. The 16-bit 1 goes at offset 0 and arg goes
 		// as 32 bits at offset 2. The handle is kept until the finalizer releases it.
 		bufferHandle = NativeMemory.GlobalAlloc(66, 6);
-		IntPtr now12 = NativeMemory.GlobalLock(bufferHandle);
-		Marshal.WriteInt16(now12, 0, (short)1);
-		Marshal.WriteInt32(now12, 2, (int)arg);
+		IntPtr block = NativeMemory.GlobalLock(bufferHandle);
+		Marshal.WriteInt16(block, 0, 1);
+		Marshal.WriteInt32(block, 2, arg);
 		NativeMemory.GlobalUnlock(bufferHandle);
 	}
 
