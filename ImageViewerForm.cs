@@ -812,37 +812,32 @@ internal sealed class ConnectionSettings
 	/// </summary>
 	public static string GetConnectionString()
 	{
-		string[] arp = new string[8];
+		string[] parts = new string[8];
 		string path = System.Windows.Forms.Application.StartupPath;
-		StringBuilder stringBuilder = new StringBuilder(255);
-		var IniFilePath1010001 = "DataBaseConnection";
-		var Section101 = "Datasource";
-		var IniFilePathextention10 = @".ini";
-		GetPrivateProfileString(IniFilePath1010001, Section101, string.Empty, stringBuilder, 255, path + IniFilePathextention10);
-		StringBuilder stringBuilder6 = new StringBuilder(255);
-		var Section100101 = "Initial Catalog";
-		GetPrivateProfileString(IniFilePath1010001, Section100101, string.Empty, stringBuilder6, 255, path + IniFilePathextention10);
-		StringBuilder stringBuilder2 = new StringBuilder(255);
-		var Section111 = "User Id";
-		GetPrivateProfileString(IniFilePath1010001, Section111, string.Empty, stringBuilder2, 255, path + IniFilePathextention10);
-		StringBuilder stringBuilder7 = new StringBuilder(255);
-		var Section221 = "Password";
-		GetPrivateProfileString(IniFilePath1010001, Section221, string.Empty, stringBuilder7, 255, path + IniFilePathextention10);
+		StringBuilder dataSource = new StringBuilder(255);
+		var section = "DataBaseConnection";
+		GetPrivateProfileString(section, "Datasource", string.Empty, dataSource, 255, path + CardStoreNames.IniFileExtension);
+		StringBuilder initialCatalog = new StringBuilder(255);
+		GetPrivateProfileString(section, "Initial Catalog", string.Empty, initialCatalog, 255, path + CardStoreNames.IniFileExtension);
+		StringBuilder userId = new StringBuilder(255);
+		GetPrivateProfileString(section, "User Id", string.Empty, userId, 255, path + CardStoreNames.IniFileExtension);
+		StringBuilder password = new StringBuilder(255);
+		GetPrivateProfileString(section, "Password", string.Empty, password, 255, path + CardStoreNames.IniFileExtension);
 		// An empty Datasource only shows a message. The string is still built and returned, so the
 		// connection attempt that follows is what fails.
-		if (stringBuilder.Length == 0)
+		if (dataSource.Length == 0)
 		{
             MessageBox.Show("First give a config to the twain INI file", "Setup", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
 		}
-		arp[0] = "Data Source=";
-		arp[1] = SettingsValueReader.ValueOrDefault(stringBuilder.ToString(), "");
-		arp[2] = ";Initial Catalog=";
-		arp[3] = SettingsValueReader.ValueOrDefault(stringBuilder6.ToString(), "");
-		arp[4] = ";User Id=";
-		arp[5] = SettingsValueReader.ValueOrDefault(stringBuilder2.ToString(), "");
-		arp[6] = ";Password=";
-		arp[7] = SettingsValueReader.ValueOrDefault(stringBuilder7.ToString(), "");
-		return string.Concat(arp);
+		parts[0] = "Data Source=";
+		parts[1] = SettingsValueReader.ValueOrDefault(dataSource.ToString(), "");
+		parts[2] = ";Initial Catalog=";
+		parts[3] = SettingsValueReader.ValueOrDefault(initialCatalog.ToString(), "");
+		parts[4] = ";User Id=";
+		parts[5] = SettingsValueReader.ValueOrDefault(userId.ToString(), "");
+		parts[6] = ";Password=";
+		parts[7] = SettingsValueReader.ValueOrDefault(password.ToString(), "");
+		return string.Concat(parts);
 	}
 
 }
